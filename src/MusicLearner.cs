@@ -270,9 +270,8 @@ public class MusicLearner : MonoBehaviour {
 
         if (Input.touchCount > 0) {
             foreach (Touch touch in Input.touches) {
-                // This condition is true for every phase, since a phase cannot be both Ended and
-                // Canceled, so any touch present counts as touching.
-                if (touch.phase != TouchPhase.Ended || touch.phase != TouchPhase.Canceled) {
+                // A touch that has ended or been canceled no longer counts as touching.
+                if (touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled) {
                     inputTouching = true;
                 }
                 // With several touches, the last one in the array sets the position.
@@ -284,8 +283,8 @@ public class MusicLearner : MonoBehaviour {
             inputStartTouching = true;
         }
 
-        // The end of a touch is seen one frame after release, using the position kept from the
-        // last touching frame; key selection happens here.
+        // The end of a touch is seen in the frame of its release, at the position it ended on;
+        // key selection happens here.
         if (!inputTouching && inputTouchingPrev) {
             inputEndTouching = true;
         }

@@ -8,9 +8,6 @@ public class QuestionManager {
 	/// Count of values in Key, used as an exclusive Random.Range bound.
 	/// </summary>
 	public const int NUMBER_OF_KEYS = 2;
-	/// <summary>
-	/// Also used as an index offset in the fifth-up answers, so changing it moves those answers.
-	/// </summary>
 	public const int NUMBER_OF_INTERVALS = 2;
 
 
@@ -463,21 +460,20 @@ public class QuestionManager {
 					case QuestionInterval.FifthUp:
 						switch (question.note) {
 							case Note.C:
-								// Index is the note plus 7 semitones modulo 12; here 0 + 2 + 5 =
-								// 7, G.
-								question.awnser[0 + NUMBER_OF_INTERVALS + 5] = true; // G
+								// Index is the note plus 7 semitones modulo 12: C (0) gives G (7).
+								question.awnser[7] = true; // G
 								break;
 							case Note.Db:
-								question.awnser[0 + NUMBER_OF_INTERVALS + 6] = true; // G#
+								question.awnser[8] = true; // G#
 								break;
 							case Note.D:
-								question.awnser[0 + NUMBER_OF_INTERVALS + 7] = true; // A
+								question.awnser[9] = true; // A
 								break;
 							case Note.Eb:
-								question.awnser[0 + NUMBER_OF_INTERVALS + 8] = true; // A#
+								question.awnser[10] = true; // A#
 								break;
 							case Note.E:
-								question.awnser[0 + NUMBER_OF_INTERVALS + 9] = true; // B
+								question.awnser[11] = true; // B
 								break;
 							case Note.F:
 								// F (5) plus 7 is 12, wrapping to 0.
@@ -487,19 +483,19 @@ public class QuestionManager {
 								question.awnser[1] = true; // C#
 								break;
 							case Note.G:
-								question.awnser[0 + NUMBER_OF_INTERVALS + 0] = true; // D
+								question.awnser[2] = true; // D
 								break;
 							case Note.Ab:
-								question.awnser[0 + NUMBER_OF_INTERVALS + 1] = true; // D#
+								question.awnser[3] = true; // D#
 								break;
 							case Note.A:
-								question.awnser[0 + NUMBER_OF_INTERVALS + 2] = true; // E
+								question.awnser[4] = true; // E
 								break;
 							case Note.Bb:
-								question.awnser[0 + NUMBER_OF_INTERVALS + 3] = true; // F
+								question.awnser[5] = true; // F
 								break;
 							case Note.B:
-								question.awnser[0 + NUMBER_OF_INTERVALS + 4] = true; // F#
+								question.awnser[6] = true; // F#
 								break;
 						}
 						break;

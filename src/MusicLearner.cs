@@ -72,14 +72,14 @@ public class MusicLearner : MonoBehaviour {
 		questionManager.Init();
 
 		keys = new Transform[] {key_C, key_Db, key_D, key_Eb, key_E, key_F, key_Gb, key_G, key_Ab, key_A, key_Bb, key_B};
-		keySprites = new SpriteRenderer[12];
+		keySprites = new SpriteRenderer[QuestionManager.SEMITONES_PER_OCTAVE];
 		for (int i = 0; i < keys.Length; i++) {
 			keySprites[i] = keys[i].GetComponent<SpriteRenderer>();
 		}
-		keyBounds = new Rect[12];
+		keyBounds = new Rect[QuestionManager.SEMITONES_PER_OCTAVE];
 		
-		hoveredKey = new bool[12];
-		selectedKeys = new bool[12];
+		hoveredKey = new bool[QuestionManager.SEMITONES_PER_OCTAVE];
+		selectedKeys = new bool[QuestionManager.SEMITONES_PER_OCTAVE];
 
 		// One highlight colour is picked per session; highlightColors must not be empty or the
 		// index is out of range.

@@ -138,40 +138,40 @@ public class MusicLearner : MonoBehaviour {
 
 				// Black keys are tested first and, if one is hit, white keys are skipped, because
 				// black key bounds overlap the white keys beneath them.
-				bool notDone = false;
+				bool blackKeyHit = false;
 				for (int i = 0; i < keyBounds.Length; i ++) {
 					if (IsBlackKey(i)) {
 						if (keyBounds[i].Contains(inputPosition)) {
 							// Transform converts to bool as true when the reference is not null,
 							// so an assigned key marks as hovered.
 							hoveredKey[i] = keys[i];
-							notDone = true;
+							blackKeyHit = true;
 							if (inputEndTouching) {
 								// Toggle value is read before the reset, so tapping a selected key
 								// in single-answer modes clears it instead of reselecting.
-								bool done = !selectedKeys[i];
+								bool nowSelected = !selectedKeys[i];
 								// Only scale questions allow several keys at once; every other
 								// type keeps one selected key.
 								if (questionManager.question.type != QuestionManager.QuestionType.NotesInScale) {
 									ResetSelectedKeys();
 								}
-								selectedKeys[i] = done;
+								selectedKeys[i] = nowSelected;
 							}
 						}
 					}
 				}
 
-				if (!notDone) {
+				if (!blackKeyHit) {
 					for (int i = 0; i < keyBounds.Length; i ++) {
 						if (!IsBlackKey(i)) {
 							if (keyBounds[i].Contains(inputPosition)) {
 								hoveredKey[i] = keys[i];
 								if (inputEndTouching) {
-									bool done = !selectedKeys[i];
+									bool nowSelected = !selectedKeys[i];
 									if (questionManager.question.type != QuestionManager.QuestionType.NotesInScale) {
 										ResetSelectedKeys();
 									}
-									selectedKeys[i] = done;
+									selectedKeys[i] = nowSelected;
 								}
 							}
 						}

@@ -61,13 +61,13 @@ public class QuestionManager {
 	public void NewQuestion() {
 
 		{
-			bool noneSelected = false;
+			bool typeEnabled = false;
 			// Loops until a random type is enabled; it never ends if all three toggles are off.
-			while (!noneSelected) {
+			while (!typeEnabled) {
 				question.type = (QuestionType)Random.Range(0, NUMBER_OF_QUESTION_TYPES);
-				if (question.type == QuestionType.RelativeKey && relativeKeyQuestions) noneSelected = true;
-				if (question.type == QuestionType.NotesInScale && NotesInScaleQuestions) noneSelected = true;
-				if (question.type == QuestionType.Interval && IntervalQuestions) noneSelected = true;
+				if (question.type == QuestionType.RelativeKey && relativeKeyQuestions) typeEnabled = true;
+				if (question.type == QuestionType.NotesInScale && NotesInScaleQuestions) typeEnabled = true;
+				if (question.type == QuestionType.Interval && IntervalQuestions) typeEnabled = true;
 			}
 		}
 		// Note values 0 to 11 index both noteNames and the answer array.
